@@ -4,222 +4,222 @@ using System.Security;
 
 internal partial class Module
 {
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libc.so.6"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe uint strlen(sbyte* str);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libc.so.6"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void* memmove(void* dest, void* src, uint count);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern _Ctypevec _Getctype();
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void _Lockit_dtor(std._Lockit* self);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe std._Lockit* _Lockit_ctor(std._Lockit* self, int kind);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void delete(void* ptr);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void delete_array(void* ptr);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libc.so.6"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void free(void* ptr);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void ios_base_clear(std.ios_base* self, int state, bool reraise);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void _Mutex_lock(std._Mutex* self);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void _Mutex_unlock(std._Mutex* self);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void* @new(uint size);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void _Locinfo_dtor(std._Locinfo* self);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe std._Locinfo* _Locinfo_ctor(std._Locinfo* self, sbyte* name);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int _Tolower(int ch, _Ctypevec* ctype);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int _Toupper(int ch, _Ctypevec* ctype);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void facet_register(std.locale.facet* self);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void _CxxThrowException(void* exceptionObject, _s__ThrowInfo* throwInfo);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe bad_cast* bad_cast_ctor(bad_cast* self, sbyte* message);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe std.locale.facet* locale_getfacet(std.locale* self, uint id);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void __CxxUnregisterExceptionObject(void* state, int rethrow);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int __CxxRegisterExceptionObject(void* exceptionPointers, void* state);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern int __CxxQueryExceptionSize();
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int __CxxDetectRethrow(void* exceptionPointers);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int __CxxExceptionFilter(void* exceptionPointers, void* type, int flags, void* handler);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
 	public static extern bool uncaught_exception();
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void _String_base_Xlen(std._String_base* self);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void exception_dtor(exception* self);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void _String_base_Xran(std._String_base* self);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libc.so.6"), SuppressUnmanagedCodeSecurity]
 	public static extern void exit(int status);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libglut.so.3.12"), SuppressUnmanagedCodeSecurity]
 	public static extern void glutPostRedisplay();
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libc.so.6"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int atoi(sbyte* str);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libc.so.6"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void* memchr(void* buffer, int ch, uint count);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libc.so.6"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe lconv* localeconv();
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern _Cvtvec _Getcvt();
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void* new_array(uint size);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe float _Stof(sbyte* str, sbyte** end, int exponent);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int* _errno();
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libc.so.6"), SuppressUnmanagedCodeSecurity]
 	public static extern int isdigit(int ch);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe double _Stod(sbyte* str, sbyte** end, int exponent);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe double _Stold(sbyte* str, sbyte** end, int exponent);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe exception* exception_ctor(exception* self, exception* other);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libglut.so.3.12"), SuppressUnmanagedCodeSecurity]
 	public static extern void glutAttachMenu(int button);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libglut.so.3.12"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void glutAddSubMenu(sbyte* label, int menu);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libglut.so.3.12"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void glutAddMenuEntry(sbyte* label, int value);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libc.so.6"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe uint strcspn(sbyte* str, sbyte* reject);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libc.so.6"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe uint strtoul(sbyte* str, sbyte** end, int radix);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libc.so.6"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int strtol(sbyte* str, sbyte** end, int radix);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe long _strtoi64(sbyte* str, sbyte** end, int radix);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe ulong _strtoui64(sbyte* str, sbyte** end, int radix);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void ios_base_dtor(std.ios_base* self);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libm.so.6"), SuppressUnmanagedCodeSecurity]
 	public static extern double floor(double value);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libGL.so.1"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void glReadPixels(int x, int y, int width, int height, uint format, uint type, void* pixels);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libGL.so.1"), SuppressUnmanagedCodeSecurity]
 	public static extern void glPixelStorei(uint name, int param);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libGL.so.1"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void glDrawPixels(int width, int height, uint format, uint type, void* pixels);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libGL.so.1"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void glTexImage2D(uint target, int level, int internalFormat, int width, int height, int border, uint format, uint type, void* pixels);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void _Mutex_dtor(std._Mutex* self);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void ios_base_Addstd(std.ios_base* self);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void ios_base_Init(std.ios_base* self);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe std.locale* locale_ctor(std.locale* self);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe std._Mutex* _Mutex_ctor(std._Mutex* self);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libc.so.6"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int setvbuf(_iobuf* stream, sbyte* buffer, int mode, uint size);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libc.so.6"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int fflush(_iobuf* stream);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libc.so.6"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int ungetc(int ch, _iobuf* stream);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libm.so.6"), SuppressUnmanagedCodeSecurity]
 	public static extern double ceil(double value);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libc.so.6"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int fgetc(_iobuf* stream);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libc.so.6"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe uint fwrite(void* buffer, uint size, uint count, _iobuf* stream);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libc.so.6"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int fputc(int ch, _iobuf* stream);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libc.so.6"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int fgetpos(_iobuf* stream, long* position);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libc.so.6"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int fseek(_iobuf* stream, int offset, int origin);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libc.so.6"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int fsetpos(_iobuf* stream, long* position);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libc.so.6"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int fclose(_iobuf* stream);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe void _Locimp_Addfac(std.locale._Locimp* self, std.locale.facet* facet, uint id);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe std.locale._Locimp* _Locimp_ctor(std.locale._Locimp* self, std.locale._Locimp* other);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe _iobuf* _Fiopen(sbyte* filename, int mode);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libc.so.6"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int unlink(sbyte* filename);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libc.so.6"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe sbyte* strncat(sbyte* dest, sbyte* src, uint count);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libc.so.6"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe sbyte* strncpy(sbyte* dest, sbyte* src, uint count);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libc.so.6"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int strncmp(sbyte* first, sbyte* second, uint count);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern int rand();
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libGLU.so.1"), SuppressUnmanagedCodeSecurity]
 	public static extern void gluOrtho2D(double left, double right, double bottom, double top);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libGL.so.1"), SuppressUnmanagedCodeSecurity]
 	public static extern void glLoadIdentity();
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libGL.so.1"), SuppressUnmanagedCodeSecurity]
 	public static extern void glMatrixMode(uint mode);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libGL.so.1"), SuppressUnmanagedCodeSecurity]
 	public static extern void glViewport(int x, int y, int width, int height);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libglut.so.3.12"), SuppressUnmanagedCodeSecurity]
 	public static extern void glutReshapeWindow(int width, int height);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libglut.so.3.12"), SuppressUnmanagedCodeSecurity]
 	public static extern void glutSwapBuffers();
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libGL.so.1"), SuppressUnmanagedCodeSecurity]
 	public static extern void glClear(uint mask);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libGLU.so.1"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe byte* gluErrorString(uint error);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libGL.so.1"), SuppressUnmanagedCodeSecurity]
 	public static extern uint glGetError();
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libc.so.6"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe int time(int* timer);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern void srand(uint seed);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libglut.so.3.12"), SuppressUnmanagedCodeSecurity]
 	public static extern void glutMainLoop();
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libGL.so.1"), SuppressUnmanagedCodeSecurity]
 	public static extern void glDisable(uint cap);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libGL.so.1"), SuppressUnmanagedCodeSecurity]
 	public static extern void glClearColor(float red, float green, float blue, float alpha);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libglut.so.3.12"), SuppressUnmanagedCodeSecurity]
 	public static extern void glutInitWindowSize(int width, int height);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libglut.so.3.12"), SuppressUnmanagedCodeSecurity]
 	public static extern void glutInitWindowPosition(int x, int y);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libglut.so.3.12"), SuppressUnmanagedCodeSecurity]
 	public static extern void glutInitDisplayMode(uint mode);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libGL.so.1"), SuppressUnmanagedCodeSecurity]
 	public static extern void glVertex4f(float x, float y, float z, float w);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern unsafe exception* exception_ctor(exception* self);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libGL.so.1"), SuppressUnmanagedCodeSecurity]
 	public static extern void glPopMatrix();
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libglut.so.3.12"), SuppressUnmanagedCodeSecurity]
 	public static extern void glutSolidCone(double radius, double height, int slices, int stacks);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libGL.so.1"), SuppressUnmanagedCodeSecurity]
 	public static extern void glTranslatef(float x, float y, float z);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libGL.so.1"), SuppressUnmanagedCodeSecurity]
 	public static extern void glColor3f(float red, float green, float blue);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libGL.so.1"), SuppressUnmanagedCodeSecurity]
 	public static extern void glOrtho(double left, double right, double bottom, double top, double near, double far);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libGL.so.1"), SuppressUnmanagedCodeSecurity]
 	public static extern void glPushMatrix();
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libGL.so.1"), SuppressUnmanagedCodeSecurity]
 	public static extern void glShadeModel(uint mode);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("libGL.so.1"), SuppressUnmanagedCodeSecurity]
 	public static extern void glEnable(uint cap);
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
+	[DllImport("msvcrt"), SuppressUnmanagedCodeSecurity]
 	public static extern uint _mainCRTStartup();
 
 	public static unsafe void char_traits_assign(sbyte* _Left, sbyte* _Right)
@@ -1125,7 +1125,7 @@ internal partial class Module
 		(*((int*)(((nint)self) + 8))) = 0;
 		(*((int*)(((nint)self) + 12))) = 0;
 		(*((int*)(((nint)self) + 16))) = 0;
-		(*((int*)(((nint)self) + 20))) = 0;
+		(*((void**)(((nint)self) + 20))) = null;
 		return (self);
 	}
 
@@ -1136,7 +1136,7 @@ internal partial class Module
 		(*((int*)(((nint)self) + 8))) = 0;
 		(*((int*)(((nint)self) + 12))) = 0;
 		(*((int*)(((nint)self) + 16))) = 0;
-		(*((int*)(((nint)self) + 20))) = 0;
+		(*((void**)(((nint)self) + 20))) = null;
 		Image_read(self, filename);
 		return (self);
 	}
@@ -1739,7 +1739,7 @@ internal partial class Module
 	public static unsafe Image* ip_edge_detect(Image* src)
 	{
 		Filter* filter;
-		void* memory = @new(8);
+		void* memory = @new(((uint)sizeof(Filter)));
 		bool constructed = false;
 		try {
 			if ((memory != null)) {
@@ -1780,7 +1780,7 @@ internal partial class Module
 			return null;
 		}
 		Image* grey;
-		void* memory = @new(24);
+		void* memory = @new(((uint)sizeof(Image)));
 		bool constructed = false;
 		try {
 			if ((memory != null)) {
@@ -1824,7 +1824,7 @@ internal partial class Module
 	public static unsafe Image* ip_noisify(Image* src, double alpha)
 	{
 		Image* result;
-		void* memory = @new(24);
+		void* memory = @new(((uint)sizeof(Image)));
 		bool constructed = false;
 		try {
 			if ((memory != null)) {
@@ -1947,7 +1947,7 @@ internal partial class Module
 			grey = src;
 		}
 		Image* result;
-		void* memory = @new(24);
+		void* memory = @new(((uint)sizeof(Image)));
 		bool constructed = false;
 		try {
 			if ((memory != null)) {
