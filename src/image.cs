@@ -70,6 +70,9 @@ internal partial class Module
 			if (((type != 19778) || (headerSize < 40) || (width <= 0) || (height == 0) || ios_base_fail((std.ios_base*)ios_vbase(fp)))) {
 				why = "not a BMP file"u8;
 			}
+			else if (((((long)width) * 32) > int.MaxValue) || (((((long)width) * Math.Abs((long)height)) * 3) > int.MaxValue)) {
+				why = "the image is too large"u8;
+			}
 			else if (((depth == 16) || (depth == 32)) && (compression == 3)) {
 				masks[0] = read_dword(fp);
 				masks[1] = read_dword(fp);
@@ -114,12 +117,12 @@ internal partial class Module
 				int rows = Math.Abs(height);
 				Image_ctor(self, width, rows, channels);
 				int rowBytes = ((((width * depth) + 31) / 32) * 4);
-				for (int row = 0; (row < rows); row = (row + 1)) {
+				for (int row = 0; ((row < rows) && !ios_base_fail((std.ios_base*)ios_vbase(fp))); row = (row + 1)) {
 					int y = ((height < 0) ? row : ((rows - row) - 1));
 					int bytes = 0;
 					for (int x = 0; (x < width); x = (x + 1)) {
 						if ((depth == 8)) {
-							byte* color = (palette + (istream_get((std.basic_istream*)fp) * 4));
+							byte* color = (palette + (((byte)istream_get((std.basic_istream*)fp)) * 4));
 							for (int c = 0; (c < channels); c = (c + 1)) {
 								setPixelFast(self, x, y, c, (color[(2 - c)] / 255.0));
 							}
@@ -141,6 +144,11 @@ internal partial class Module
 					for (; (bytes < rowBytes); bytes = (bytes + 1)) {
 						istream_get((std.basic_istream*)fp);
 					}
+				}
+				if (ios_base_fail((std.ios_base*)ios_vbase(fp))) {
+					why = "the file is truncated"u8;
+					Image_dtor(self);
+					(*((void**)(((nint)self) + 20))) = null;
 				}
 			}
 		}

@@ -1115,7 +1115,7 @@ internal partial class Module
 	[return: MarshalAs(UnmanagedType.U1)]
 	public static unsafe bool ios_base_eof(std.ios_base* self)
 	{
-		return ((((*((int*)(((nint)self) + 4))) >> 2) & 1) != 0);
+		return (((*((int*)(((nint)self) + 4))) & 1) != 0);
 	}
 
 	public static unsafe Image* Image_ctor(Image* self)

@@ -135,6 +135,21 @@ public unsafe class ImageTests
 		Assert.False(Image_good(Read(new byte[] { 80, 49, 10, 49, 32, 49, 10, 49 })));
 		Assert.False(Image_good(Read(Bmp(2, 1, 4, 0, new byte[64], new byte[4]))));
 		Assert.False(Image_good(Read(Bmp(1, 1, 8, 1, new byte[1024], new byte[4]))));
+		// truncated pixels; dimensions whose pixel count overflows int
+		Assert.False(Image_good(Read(Bmp(4, 2, 8, 0, new byte[1024], new byte[5]))));
+		Assert.False(Image_good(Read(Bmp(65536, 65536, 24, 0, new byte[0], new byte[12]))));
+	}
+
+	[Fact]
+	public void Stream_GetAtEndOfFile_SetsEof()
+	{
+		std.basic_ifstream stream;
+		std.basic_ifstream* fp = ifstream_ctor(&stream, Str(Temp(new byte[] { 7 })), 32);
+		Assert.Equal(7, istream_get((std.basic_istream*)fp));
+		Assert.False(ios_base_eof((std.ios_base*)ios_vbase(fp)));
+		Assert.Equal(-1, istream_get((std.basic_istream*)fp));
+		Assert.True(ios_base_eof((std.ios_base*)ios_vbase(fp)));
+		ifstream_vbase_dtor(fp);
 	}
 
 	[Fact]
