@@ -2031,7 +2031,7 @@ internal partial class Module
 		return ((uint)(1073741823));
 	}
 
-	public static unsafe std.vector_dr* vector_dr_ctor(std.vector_dr* self)
+	public static unsafe std.vector_IntVector* vector_IntVector_ctor(std.vector_IntVector* self)
 	{
 		(*((void**)(((nint)self) + 4))) = null;
 		(*((void**)(((nint)self) + 8))) = null;
@@ -2039,13 +2039,13 @@ internal partial class Module
 		return (self);
 	}
 
-	public static unsafe void vector_dr_dtor(std.vector_dr* self)
+	public static unsafe void vector_IntVector_dtor(std.vector_IntVector* self)
 	{
 		IntVector* first = (*((IntVector**)(((nint)self) + 4)));
 		if ((first != null))
 		{
 			std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
-			_Destroy_range(first, (*((IntVector**)(((nint)self) + 8))), (std.allocator_dr*)self, tag);
+			_Destroy_range(first, (*((IntVector**)(((nint)self) + 8))), (std.allocator_IntVector*)self, tag);
 			delete((*((void**)(((nint)self) + 4))));
 		}
 		(*((void**)(((nint)self) + 4))) = null;
@@ -2053,7 +2053,7 @@ internal partial class Module
 		(*((void**)(((nint)self) + 12))) = null;
 	}
 
-	public static unsafe uint vector_dr_capacity(std.vector_dr* self)
+	public static unsafe uint vector_IntVector_capacity(std.vector_IntVector* self)
 	{
 		uint first = ((uint)(*((int*)(((nint)self) + 4))));
 		int count;
@@ -2068,7 +2068,7 @@ internal partial class Module
 		return ((uint)count);
 	}
 
-	public static unsafe uint vector_dr_size(std.vector_dr* self)
+	public static unsafe uint vector_IntVector_size(std.vector_IntVector* self)
 	{
 		uint first = ((uint)(*((int*)(((nint)self) + 4))));
 		int count;
@@ -2083,7 +2083,7 @@ internal partial class Module
 		return ((uint)count);
 	}
 
-	public static unsafe IntVector* vector_dr_at(std.vector_dr* self, uint _Off)
+	public static unsafe IntVector* vector_IntVector_at(std.vector_IntVector* self, uint _Off)
 	{
 		return ((IntVector*)(((byte*)(*((void**)(((nint)self) + 4)))) + (_Off << 3)));
 	}
@@ -2174,25 +2174,25 @@ internal partial class Module
 		return (self);
 	}
 
-	public static unsafe std.vector_dr_iterator* vector_dr_begin(std.vector_dr* self, std.vector_dr_iterator* result)
+	public static unsafe std.vector_IntVector_iterator* vector_IntVector_begin(std.vector_IntVector* self, std.vector_IntVector_iterator* result)
 	{
 		(*((void**)(result))) = (*((void**)(((nint)self) + 4)));
 		return (result);
 	}
 
-	public static unsafe std.vector_dr_iterator* vector_dr_end(std.vector_dr* self, std.vector_dr_iterator* result)
+	public static unsafe std.vector_IntVector_iterator* vector_IntVector_end(std.vector_IntVector* self, std.vector_IntVector_iterator* result)
 	{
 		(*((void**)(result))) = (*((void**)(((nint)self) + 8)));
 		return (result);
 	}
 
-	public static unsafe uint vector_dr_max_size(std.vector_dr* self)
+	public static unsafe uint vector_IntVector_max_size(std.vector_IntVector* self)
 	{
 		return ((uint)(536870911));
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	public static unsafe bool vector_dr_Buy(std.vector_dr* self, uint _Capacity)
+	public static unsafe bool vector_IntVector_Buy(std.vector_IntVector* self, uint _Capacity)
 	{
 		(*((void**)(((nint)self) + 4))) = null;
 		(*((void**)(((nint)self) + 8))) = null;
@@ -2205,7 +2205,7 @@ internal partial class Module
 		{
 			if ((536870911 < _Capacity))
 			{
-				vector_dr_Xlen(self);
+				vector_IntVector_Xlen(self);
 			}
 			else
 			{
@@ -2219,19 +2219,19 @@ internal partial class Module
 		}
 	}
 
-	public static unsafe void vector_dr_Destroy(std.vector_dr* self, IntVector* _First, IntVector* _Last)
+	public static unsafe void vector_IntVector_Destroy(std.vector_IntVector* self, IntVector* _First, IntVector* _Last)
 	{
 		std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
-		_Destroy_range(_First, _Last, (std.allocator_dr*)self, tag);
+		_Destroy_range(_First, _Last, (std.allocator_IntVector*)self, tag);
 	}
 
-	public static unsafe void vector_dr_Tidy(std.vector_dr* self)
+	public static unsafe void vector_IntVector_Tidy(std.vector_IntVector* self)
 	{
 		IntVector* first = (*((IntVector**)(((nint)self) + 4)));
 		if ((first != null))
 		{
 			std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
-			_Destroy_range(first, (*((IntVector**)(((nint)self) + 8))), (std.allocator_dr*)self, tag);
+			_Destroy_range(first, (*((IntVector**)(((nint)self) + 8))), (std.allocator_IntVector*)self, tag);
 			delete((*((void**)(((nint)self) + 4))));
 		}
 		(*((void**)(((nint)self) + 4))) = null;
@@ -2239,39 +2239,39 @@ internal partial class Module
 		(*((void**)(((nint)self) + 12))) = null;
 	}
 
-	public static unsafe IntVector* vector_dr_Ufill(std.vector_dr* self, IntVector* _Ptr, uint _Count, IntVector* _Val)
+	public static unsafe IntVector* vector_IntVector_Ufill(std.vector_IntVector* self, IntVector* _Ptr, uint _Count, IntVector* _Val)
 	{
 		std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
-		_Uninit_fill_n(_Ptr, _Count, _Val, (std.allocator_dr*)self, tag);
+		_Uninit_fill_n(_Ptr, _Count, _Val, (std.allocator_IntVector*)self, tag);
 		return ((IntVector*)(((byte*)_Ptr) + (_Count << 3)));
 	}
 
-	public static unsafe std._Vector_val_dr* _Vector_val_dr_ctor(std._Vector_val_dr* self, std.allocator_dr* _Al)
+	public static unsafe std._Vector_val_IntVector* _Vector_val_IntVector_ctor(std._Vector_val_IntVector* self, std.allocator_IntVector* _Al)
 	{
 		return (self);
 	}
 
-	public static unsafe std.allocator_dr* allocator_dr_ctor(std.allocator_dr* self)
+	public static unsafe std.allocator_IntVector* allocator_IntVector_ctor(std.allocator_IntVector* self)
 	{
 		return (self);
 	}
 
-	public static unsafe IntVector* allocator_dr_allocate(std.allocator_dr* self, uint _Count, void* hint)
+	public static unsafe IntVector* allocator_IntVector_allocate(std.allocator_IntVector* self, uint _Count, void* hint)
 	{
 		return ((IntVector*)(@new((_Count << 3))));
 	}
 
-	public static unsafe void allocator_dr_deallocate(std.allocator_dr* self, IntVector* _Ptr, uint _Count)
+	public static unsafe void allocator_IntVector_deallocate(std.allocator_IntVector* self, IntVector* _Ptr, uint _Count)
 	{
 		delete((void*)_Ptr);
 	}
 
-	public static unsafe IntVector* vector_dr_iterator_deref(std.vector_dr_iterator* self)
+	public static unsafe IntVector* vector_IntVector_iterator_deref(std.vector_IntVector_iterator* self)
 	{
 		return (*((IntVector**)(self)));
 	}
 
-	public static unsafe std.vector_dr_iterator* vector_dr_iterator_plus(std.vector_dr_iterator* self, std.vector_dr_iterator* result, int _Off)
+	public static unsafe std.vector_IntVector_iterator* vector_IntVector_iterator_plus(std.vector_IntVector_iterator* self, std.vector_IntVector_iterator* result, int _Off)
 	{
 		(*((int*)(result))) = (((_Off << 3) + (*((int*)(self)))));
 		return (result);
@@ -2283,39 +2283,39 @@ internal partial class Module
 		return (result);
 	}
 
-	public static unsafe std.allocator_dr* allocator_dr_ctor(std.allocator_dr* self, std.allocator_dr* other)
+	public static unsafe std.allocator_IntVector* allocator_IntVector_ctor(std.allocator_IntVector* self, std.allocator_IntVector* other)
 	{
 		return (self);
 	}
 
-	public static unsafe uint allocator_dr_max_size(std.allocator_dr* self)
+	public static unsafe uint allocator_IntVector_max_size(std.allocator_IntVector* self)
 	{
 		return ((uint)(536870911));
 	}
 
-	public static unsafe std.vector_dr_iterator* vector_dr_iterator_ctor(std.vector_dr_iterator* self, IntVector* _Ptr)
+	public static unsafe std.vector_IntVector_iterator* vector_IntVector_iterator_ctor(std.vector_IntVector_iterator* self, IntVector* _Ptr)
 	{
 		(*((IntVector**)(self))) = _Ptr;
 		return (self);
 	}
 
-	public static unsafe std.vector_dr_iterator* vector_dr_iterator_ctor(std.vector_dr_iterator* self, std.vector_dr_iterator* _Iter)
+	public static unsafe std.vector_IntVector_iterator* vector_IntVector_iterator_ctor(std.vector_IntVector_iterator* self, std.vector_IntVector_iterator* _Iter)
 	{
 		(*((int*)(self))) = (*((int*)_Iter));
 		return (self);
 	}
 
-	public static unsafe int vector_dr_iterator_minus(std.vector_dr_iterator* self, std.vector_dr_iterator* _Right)
+	public static unsafe int vector_IntVector_iterator_minus(std.vector_IntVector_iterator* self, std.vector_IntVector_iterator* _Right)
 	{
 		return (((*((int*)(self))) - (*((int*)_Right))) >> 3);
 	}
 
-	public static unsafe IntVector* vector_dr_iterator_arrow(std.vector_dr_iterator* self)
+	public static unsafe IntVector* vector_IntVector_iterator_arrow(std.vector_IntVector_iterator* self)
 	{
 		return (*((IntVector**)(self)));
 	}
 
-	public static unsafe std.vector_dr_iterator* vector_dr_iterator_minus(std.vector_dr_iterator* self, std.vector_dr_iterator* result, int _Off)
+	public static unsafe std.vector_IntVector_iterator* vector_IntVector_iterator_minus(std.vector_IntVector_iterator* self, std.vector_IntVector_iterator* result, int _Off)
 	{
 		(*((int*)(result))) = ((*((int*)(self))) - (_Off << 3));
 		return (result);
@@ -2360,13 +2360,13 @@ internal partial class Module
 	{
 	}
 
-	public static unsafe void _Destroy_range(IntVector* _First, IntVector* _Last, std.allocator_dr* _Al)
+	public static unsafe void _Destroy_range(IntVector* _First, IntVector* _Last, std.allocator_IntVector* _Al)
 	{
 		std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
 		_Destroy_range(_First, _Last, _Al, tag);
 	}
 
-	public static unsafe void _Uninitialized_fill_n(IntVector* _First, uint _Count, IntVector* _Val, std.allocator_dr* _Al)
+	public static unsafe void _Uninitialized_fill_n(IntVector* _First, uint _Count, IntVector* _Val, std.allocator_IntVector* _Al)
 	{
 		std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
 		_Uninit_fill_n(_First, _Count, _Val, _Al, tag);
@@ -2377,7 +2377,7 @@ internal partial class Module
 		return ((IntVector*)(@new((_Count << 3))));
 	}
 
-	public static unsafe void fill(std.vector_dr_iterator* _First, std.vector_dr_iterator* _Last, IntVector* _Val)
+	public static unsafe void fill(std.vector_IntVector_iterator* _First, std.vector_IntVector_iterator* _Last, IntVector* _Val)
 	{
 		if (((*((int*)_First)) != (*((int*)_Last))))
 		{
@@ -2389,20 +2389,20 @@ internal partial class Module
 		}
 	}
 
-	public static unsafe std.vector_dr_iterator* vector_dr_iterator_inc(std.vector_dr_iterator* self)
+	public static unsafe std.vector_IntVector_iterator* vector_IntVector_iterator_inc(std.vector_IntVector_iterator* self)
 	{
 		(*((int*)(self))) = ((*((int*)(self))) + 8);
 		return (self);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	public static unsafe bool vector_dr_iterator_not_equal(std.vector_dr_iterator* self, std.vector_dr_iterator* _Right)
+	public static unsafe bool vector_IntVector_iterator_not_equal(std.vector_IntVector_iterator* self, std.vector_IntVector_iterator* _Right)
 	{
 		return ((*((int*)(self))) != (*((int*)(_Right))));
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	public static unsafe bool vector_dr_iterator_equal(std.vector_dr_iterator* self, std.vector_dr_iterator* _Right)
+	public static unsafe bool vector_IntVector_iterator_equal(std.vector_IntVector_iterator* self, std.vector_IntVector_iterator* _Right)
 	{
 		return (((*((int*)(self))) == (*((int*)_Right))));
 	}
@@ -2486,12 +2486,12 @@ internal partial class Module
 		return default(std._Nonscalar_ptr_iterator_tag);
 	}
 
-	public static unsafe std._Nonscalar_ptr_iterator_tag _Ptr_cat(std.vector_dr_iterator* _Src, std.vector_dr_iterator* _Dest)
+	public static unsafe std._Nonscalar_ptr_iterator_tag _Ptr_cat(std.vector_IntVector_iterator* _Src, std.vector_IntVector_iterator* _Dest)
 	{
 		return default(std._Nonscalar_ptr_iterator_tag);
 	}
 
-	public static unsafe std.vector_dr_iterator* _Copy_backward_opt(std.vector_dr_iterator* result, std.vector_dr_iterator* _First, std.vector_dr_iterator* _Last, std.vector_dr_iterator* _Dest, std._Nonscalar_ptr_iterator_tag tag)
+	public static unsafe std.vector_IntVector_iterator* _Copy_backward_opt(std.vector_IntVector_iterator* result, std.vector_IntVector_iterator* _First, std.vector_IntVector_iterator* _Last, std.vector_IntVector_iterator* _Dest, std._Nonscalar_ptr_iterator_tag tag)
 	{
 		if (((*((int*)_First)) != (*((int*)_Last))))
 		{
@@ -2540,12 +2540,12 @@ internal partial class Module
 		return ((*((int*)(self))) != (*((int*)_Right)));
 	}
 
-	public static unsafe void allocator_dr_construct(std.allocator_dr* self, IntVector* _Ptr, IntVector* _Val)
+	public static unsafe void allocator_IntVector_construct(std.allocator_IntVector* self, IntVector* _Ptr, IntVector* _Val)
 	{
 		_Construct(_Ptr, _Val);
 	}
 
-	public static unsafe std.vector_dr_iterator* vector_dr_iterator_dec(std.vector_dr_iterator* self)
+	public static unsafe std.vector_IntVector_iterator* vector_IntVector_iterator_dec(std.vector_IntVector_iterator* self)
 	{
 		(*((int*)(self))) = ((*((int*)(self))) - 8);
 		return (self);
@@ -2576,7 +2576,7 @@ internal partial class Module
 		return (Matrix4_get(self, i, j));
 	}
 
-	public static unsafe std._Nonscalar_ptr_iterator_tag _Ptr_cat(std.vector_dr_iterator* _Src, IntVector** _Dest)
+	public static unsafe std._Nonscalar_ptr_iterator_tag _Ptr_cat(std.vector_IntVector_iterator* _Src, IntVector** _Dest)
 	{
 		return default(std._Nonscalar_ptr_iterator_tag);
 	}

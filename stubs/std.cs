@@ -12,10 +12,10 @@ namespace std
 	public struct _String_base { }
 	public struct _String_val { }
 	public struct _Timevec { }
-	public struct _Vector_val_dr { }
+	public struct _Vector_val_IntVector { }
 	public struct _Vector_val_uint { }
 	public struct allocator_char { }
-	public struct allocator_dr { }
+	public struct allocator_IntVector { }
 	public struct allocator_uint { }
 	public struct basic_filebuf { }
 	public struct basic_streambuf { }
@@ -32,8 +32,8 @@ namespace std
 	public struct runtime_error { }
 	public struct string_iterator { }
 	public struct uint_iterator { }
-	public struct vector_dr { }
-	public struct vector_dr_iterator { }
+	public struct vector_IntVector { }
+	public struct vector_IntVector_iterator { }
 	public struct vector_uint { }
 
 	// a string: buffer or pointer at 4 (16 bytes), size at 20, capacity at 24

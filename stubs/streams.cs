@@ -287,15 +287,15 @@ internal partial class Module
 		throw new InvalidOperationException("vector<T> too long");
 	}
 
-	public static unsafe void vector_dr_Xlen(std.vector_dr* self)
+	public static unsafe void vector_IntVector_Xlen(std.vector_IntVector* self)
 	{
 		throw new InvalidOperationException("vector<T> too long");
 	}
 
-	public static unsafe void _Uninit_fill_n(IntVector* _First, uint _Count, IntVector* _Val, std.allocator_dr* _Al, std._Nonscalar_ptr_iterator_tag tag)
+	public static unsafe void _Uninit_fill_n(IntVector* _First, uint _Count, IntVector* _Val, std.allocator_IntVector* _Al, std._Nonscalar_ptr_iterator_tag tag)
 	{
 		for (; (0 < _Count); _Count = (_Count - 1)) {
-			allocator_dr_construct(_Al, _First, _Val);
+			allocator_IntVector_construct(_Al, _First, _Val);
 			_First = (_First + 1);
 		}
 	}
@@ -310,7 +310,7 @@ internal partial class Module
 		return (_Dest);
 	}
 
-	public static unsafe void _Destroy_range(IntVector* _First, IntVector* _Last, std.allocator_dr* _Al, std._Nonscalar_ptr_iterator_tag tag)
+	public static unsafe void _Destroy_range(IntVector* _First, IntVector* _Last, std.allocator_IntVector* _Al, std._Nonscalar_ptr_iterator_tag tag)
 	{
 		for (; (_First != _Last); _First = (_First + 1)) {
 			delete_array((*((void**)(((nint)_First) + 4))));
