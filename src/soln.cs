@@ -318,7 +318,7 @@ internal partial class Module
 			}
 			(*_Ppf) = (std.locale.facet*)facet;
 		}
-		return ((uint)2);
+		return (2);
 	}
 
 	public static unsafe void ctype_Tidy(std.ctype* self)
@@ -447,9 +447,9 @@ internal partial class Module
 	{
 		Image_dtor(self);
 		if (((flags & 1) != 0)) {
-			delete((void*)self);
+			delete(self);
 		}
-		return ((void*)self);
+		return (self);
 	}
 
 	public static void keyboard_func(byte key, int x, int y)
@@ -486,7 +486,7 @@ internal partial class Module
 
 	public static unsafe void string_dtor(std.basic_string* self)
 	{
-		if ((((uint)16) <= ((uint)(*((int*)(((nint)self) + 24)))))) {
+		if ((16 <= ((uint)(*((int*)(((nint)self) + 24)))))) {
 			delete((*((void**)(((nint)self) + 4))));
 		}
 		(*((int*)(((nint)self) + 24))) = 15;
@@ -540,7 +540,7 @@ internal partial class Module
 	public static unsafe sbyte* string_c_str(std.basic_string* self)
 	{
 		sbyte* ptr;
-		if ((((uint)16) <= ((uint)(*((int*)(((nint)self) + 24)))))) {
+		if ((16 <= ((uint)(*((int*)(((nint)self) + 24)))))) {
 			ptr = (*((sbyte**)(((nint)self) + 4)));
 		}
 		else {
@@ -551,7 +551,7 @@ internal partial class Module
 
 	public static unsafe void string_Tidy(std.basic_string* self, [MarshalAs(UnmanagedType.U1)] bool _Built)
 	{
-		if ((_Built && (((uint)16) <= ((uint)(*((int*)(((nint)self) + 24))))))) {
+		if ((_Built && (16 <= ((uint)(*((int*)(((nint)self) + 24))))))) {
 			delete((*((void**)(((nint)self) + 4))));
 		}
 		(*((int*)(((nint)self) + 24))) = 15;
@@ -629,7 +629,7 @@ internal partial class Module
 	public static unsafe sbyte* string_Myptr(std.basic_string* self)
 	{
 		sbyte* ptr;
-		if ((((uint)16) <= ((uint)(*((int*)(((nint)self) + 24)))))) {
+		if ((16 <= ((uint)(*((int*)(((nint)self) + 24)))))) {
 			ptr = (*((sbyte**)(((nint)self) + 4)));
 		}
 		else {
@@ -640,7 +640,7 @@ internal partial class Module
 
 	public static unsafe void allocator_char_deallocate(std.allocator_char* self, sbyte* _Ptr, uint _Count)
 	{
-		delete((void*)_Ptr);
+		delete(_Ptr);
 	}
 
 	public static unsafe std.basic_ostream* ios_tie(std.basic_ios* self)
@@ -792,7 +792,7 @@ internal partial class Module
 
 	public static unsafe uint string_max_size(std.basic_string* self)
 	{
-		return ((uint)(4294967294));
+		return (4294967294);
 	}
 
 	public static unsafe void numpunct_Tidy(std.numpunct* self)
@@ -868,7 +868,7 @@ internal partial class Module
 			}
 			(*_Ppf) = (std.locale.facet*)facet;
 		}
-		return ((uint)4);
+		return (4);
 	}
 
 	public static unsafe uint num_put_Getcat(std.locale.facet** _Ppf)
@@ -893,7 +893,7 @@ internal partial class Module
 			}
 			(*_Ppf) = (std.locale.facet*)facet;
 		}
-		return ((uint)4);
+		return (4);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -1207,12 +1207,12 @@ internal partial class Module
 		{
 			if ((channels == 3))
 			{
-				glReadPixels(0, 0, (*((int*)self)), (*((int*)(((nint)self) + 4))), ((uint)6407), ((uint)5121), (*((void**)(((nint)self) + 20))));
+				glReadPixels(0, 0, (*((int*)self)), (*((int*)(((nint)self) + 4))), 6407, 5121, (*((void**)(((nint)self) + 20))));
 			}
 		}
 		else
 		{
-			glReadPixels(0, 0, (*((int*)self)), (*((int*)(((nint)self) + 4))), ((uint)6409), ((uint)5121), (*((void**)(((nint)self) + 20))));
+			glReadPixels(0, 0, (*((int*)self)), (*((int*)(((nint)self) + 4))), 6409, 5121, (*((void**)(((nint)self) + 20))));
 		}
 	}
 
@@ -1224,12 +1224,12 @@ internal partial class Module
 		{
 			if ((channels == 3))
 			{
-				glDrawPixels((*((int*)self)), (*((int*)(((nint)self) + 4))), ((uint)6407), ((uint)5121), (*((void**)(((nint)self) + 20))));
+				glDrawPixels((*((int*)self)), (*((int*)(((nint)self) + 4))), 6407, 5121, (*((void**)(((nint)self) + 20))));
 			}
 		}
 		else
 		{
-			glDrawPixels((*((int*)self)), (*((int*)(((nint)self) + 4))), ((uint)6409), ((uint)5121), (*((void**)(((nint)self) + 20))));
+			glDrawPixels((*((int*)self)), (*((int*)(((nint)self) + 4))), 6409, 5121, (*((void**)(((nint)self) + 20))));
 		}
 	}
 
@@ -1241,12 +1241,12 @@ internal partial class Module
 		{
 			if ((channels == 3))
 			{
-				glTexImage2D(((uint)3553), 0, 6407, (*((int*)self)), (*((int*)(((nint)self) + 4))), 0, ((uint)6407), ((uint)5121), (*((void**)(((nint)self) + 20))));
+				glTexImage2D(3553, 0, 6407, (*((int*)self)), (*((int*)(((nint)self) + 4))), 0, 6407, 5121, (*((void**)(((nint)self) + 20))));
 			}
 		}
 		else
 		{
-			glTexImage2D(((uint)3553), 0, 6409, (*((int*)self)), (*((int*)(((nint)self) + 4))), 0, ((uint)6409), ((uint)5121), (*((void**)(((nint)self) + 20))));
+			glTexImage2D(3553, 0, 6409, (*((int*)self)), (*((int*)(((nint)self) + 4))), 0, 6409, 5121, (*((void**)(((nint)self) + 20))));
 		}
 	}
 
@@ -1314,7 +1314,7 @@ internal partial class Module
 		w = (((w >> 2) & 858993459) + (w & 858993459));
 		w = (((w >> 4) & 252645135) + (w & 252645135));
 		w = (((w >> 8) & 16711935) + (w & 16711935));
-		return (((int)(((int)(w >> 16)) + (((int)w) & 65535))));
+		return ((((int)(w >> 16)) + (((int)w) & 65535)));
 	}
 
 	public static unsafe std.basic_string* string_operator_assign(std.basic_string* self, sbyte* _Ptr)
@@ -1403,16 +1403,16 @@ internal partial class Module
 
 	public static unsafe void* string_scalar_deleting_dtor(std.basic_string* self, uint flags)
 	{
-		if ((((uint)16) <= ((uint)(*((int*)(((nint)self) + 24)))))) {
+		if ((16 <= ((uint)(*((int*)(((nint)self) + 24)))))) {
 			delete((*((void**)(((nint)self) + 4))));
 		}
 		(*((int*)(((nint)self) + 24))) = 15;
 		(*((int*)(((nint)self) + 20))) = 0;
 		(*((sbyte*)(((nint)self) + 4))) = 0;
 		if ((flags & 1) != 0) {
-			delete((void*)self);
+			delete(self);
 		}
-		return ((void*)self);
+		return (self);
 	}
 
 	public static unsafe std.basic_string* string_assign(std.basic_string* self, sbyte* _Ptr)
@@ -1424,7 +1424,7 @@ internal partial class Module
 	public static unsafe std.string_iterator* string_begin(std.basic_string* self, std.string_iterator* result)
 	{
 		sbyte* ptr;
-		if ((((uint)16) <= ((uint)(*((int*)(((nint)self) + 24)))))) {
+		if ((16 <= ((uint)(*((int*)(((nint)self) + 24)))))) {
 			ptr = (*((sbyte**)(((nint)self) + 4)));
 		}
 		else {
@@ -1437,7 +1437,7 @@ internal partial class Module
 	public static unsafe std.string_iterator* string_end(std.basic_string* self, std.string_iterator* result)
 	{
 		sbyte* ptr;
-		if ((((uint)16) <= ((uint)(*((int*)(((nint)self) + 24)))))) {
+		if ((16 <= ((uint)(*((int*)(((nint)self) + 24)))))) {
 			ptr = (*((sbyte**)(((nint)self) + 4)));
 		}
 		else {
@@ -1518,7 +1518,7 @@ internal partial class Module
 		ios_base_Init((std.ios_base*)self);
 		if (((*((void**)(((nint)self) + 40))) == null))
 		{
-			int state = (((*((int*)(((nint)self) + 4))) | 4) | 4);
+			int state = ((*((int*)(((nint)self) + 4))) | 4);
 			ios_base_clear((std.ios_base*)self, state, false);
 		}
 		if (_Isstd)
@@ -1586,7 +1586,7 @@ internal partial class Module
 			}
 			(*_Ppf) = (std.locale.facet*)facet;
 		}
-		return ((uint)2);
+		return (2);
 	}
 
 	public static unsafe int Filter_size(Filter* self)
@@ -1731,9 +1731,9 @@ internal partial class Module
 	{
 		Filter_dtor(self);
 		if ((flags & 1) != 0) {
-			delete((void*)self);
+			delete(self);
 		}
-		return ((void*)self);
+		return (self);
 	}
 
 	public static unsafe Image* ip_edge_detect(Image* src)
@@ -2000,7 +2000,7 @@ internal partial class Module
 		if (ownsGrey)
 		{
 			Image_dtor(grey);
-			delete(((void*)grey));
+			delete(grey);
 		}
 		return (result);
 	}
@@ -2028,7 +2028,7 @@ internal partial class Module
 
 	public static unsafe uint vector_uint_max_size(std.vector_uint* self)
 	{
-		return ((uint)(1073741823));
+		return (1073741823);
 	}
 
 	public static unsafe std.vector_IntVector* vector_IntVector_ctor(std.vector_IntVector* self)
@@ -2100,12 +2100,12 @@ internal partial class Module
 
 	public static unsafe void allocator_uint_deallocate(std.allocator_uint* self, uint* _Ptr, uint _Count)
 	{
-		delete((void*)_Ptr);
+		delete(_Ptr);
 	}
 
 	public static unsafe uint allocator_uint_max_size(std.allocator_uint* self)
 	{
-		return ((uint)(1073741823));
+		return (1073741823);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -2126,7 +2126,7 @@ internal partial class Module
 			}
 			else
 			{
-				uint byteCount = ((uint)(_Capacity << 2));
+				uint byteCount = (_Capacity << 2);
 				void* memory = @new(byteCount);
 				(*((void**)(((nint)self) + 4))) = memory;
 				(*((void**)(((nint)self) + 8))) = memory;
@@ -2188,7 +2188,7 @@ internal partial class Module
 
 	public static unsafe uint vector_IntVector_max_size(std.vector_IntVector* self)
 	{
-		return ((uint)(536870911));
+		return (536870911);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -2209,7 +2209,7 @@ internal partial class Module
 			}
 			else
 			{
-				uint byteCount = ((uint)(_Capacity << 3));
+				uint byteCount = (_Capacity << 3);
 				void* memory = @new(byteCount);
 				(*((void**)(((nint)self) + 4))) = memory;
 				(*((void**)(((nint)self) + 8))) = memory;
@@ -2263,7 +2263,7 @@ internal partial class Module
 
 	public static unsafe void allocator_IntVector_deallocate(std.allocator_IntVector* self, IntVector* _Ptr, uint _Count)
 	{
-		delete((void*)_Ptr);
+		delete(_Ptr);
 	}
 
 	public static unsafe IntVector* vector_IntVector_iterator_deref(std.vector_IntVector_iterator* self)
@@ -2290,7 +2290,7 @@ internal partial class Module
 
 	public static unsafe uint allocator_IntVector_max_size(std.allocator_IntVector* self)
 	{
-		return ((uint)(536870911));
+		return (536870911);
 	}
 
 	public static unsafe std.vector_IntVector_iterator* vector_IntVector_iterator_ctor(std.vector_IntVector_iterator* self, IntVector* _Ptr)
@@ -2604,7 +2604,7 @@ internal partial class Module
 		}
 		finally {
 			if (!constructed) {
-				delete(((void*)memory), ((void*)_Ptr));
+				delete(memory, _Ptr);
 			}
 		}
 	}
