@@ -135,8 +135,8 @@ internal partial class Module
 						else {
 							uint w = ((depth == 16) ? read_word(fp) : read_dword(fp));
 							for (int c = 0; (c < 3); c = (c + 1)) {
-								uint shift = ((uint)bitcount(((masks[c] & ((~masks[c]) + 1)) - 1)));
-								setPixelFast(self, x, y, c, (((w & masks[c]) >> ((int)shift)) / ((double)((1L << bitcount(masks[c])) - 1))));
+								int shift = bitcount(((masks[c] & ((~masks[c]) + 1)) - 1));
+								setPixelFast(self, x, y, c, (((w & masks[c]) >> shift) / ((double)((1L << bitcount(masks[c])) - 1))));
 							}
 						}
 						bytes = (bytes + (depth / 8));

@@ -168,15 +168,12 @@ internal partial class Module
 		}
 		return (_Ostr);
 	}
-}
 
-internal partial class Module
-{
 	public static unsafe std.basic_string* string_assign(std.basic_string* self, sbyte* _Ptr, uint _Count)
 	{
 		sbyte* old = null;
 		if ((((uint)(*((int*)(((nint)self) + 24)))) < _Count)) {
-			if ((((uint)16) <= ((uint)(*((int*)(((nint)self) + 24)))))) {
+			if ((16 <= ((uint)(*((int*)(((nint)self) + 24)))))) {
 				old = (*((sbyte**)(((nint)self) + 4)));
 			}
 			(*((void**)(((nint)self) + 4))) = @new((_Count + 1));
